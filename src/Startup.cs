@@ -18,7 +18,7 @@ namespace norvoTec
 
         public void ConfigureServices(IServiceCollection services)
         {
-            services.AddMvc().SetCompatibilityVersion(CompatibilityVersion.Version_2_2);
+            services.AddMvc().SetCompatibilityVersion(CompatibilityVersion.Version_2_1);
 
             services.AddSwaggerGen();
         }
@@ -35,6 +35,8 @@ namespace norvoTec
             {
                 c.SwaggerEndpoint("/swagger/v1/swagger.json", "POS Frame API");
             });
+
+            app.UseMvc();
         }
     }
 }
