@@ -36,6 +36,7 @@ namespace norvoTec.Controllers
                 }
 
                 Settings.Default.Customer_URL = customerURL;
+                Settings.Default.Save();
 
                 return this.Ok();
             }
