@@ -22,7 +22,7 @@ namespace norvoTec.Controllers
         /// Drucken von aktuellem Ticket
         /// </summary>
         [HttpPost("printticket")]
-        public async Task<ActionResult> SetPrintTicketAsync(Ticket[] ticket)
+        public async Task<ActionResult> SetPrintTicketAsync([FromBody] Ticket[] ticket)
         {
             string ticketprinter = Settings.Default.ticketPrinter;
             string savepath = Settings.Default.ticketPdfPath;
@@ -83,7 +83,7 @@ namespace norvoTec.Controllers
             using (HttpClient client = new System.Net.Http.HttpClient())
             {
                 string savepath = Settings.Default.ticketPdfPath;
-                var FileName = $"{savepath}\\{ticketId}.pdf";
+                var FileName = $"{savepath}/{ticketId}.pdf";
 
                 if(!System.IO.File.Exists(FileName))
                 {
@@ -110,7 +110,7 @@ namespace norvoTec.Controllers
 
         [ApiExplorerSettings(IgnoreApi = true)]
         [HttpPost("printxml2esc")]
-        public ActionResult<Receipt> PostPrintXmlReceipt(Receipt[] receipt)
+        public ActionResult<Receipt> PostPrintXmlReceipt([FromBody] Receipt[] receipt)
         {
             string bonprinter = Settings.Default.bonPrinter;
             Receipt rec = receipt?.FirstOrDefault();
