@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Web.WebView2.Core;
@@ -15,9 +16,16 @@ namespace Microsoft.Web.WebView2.WinForms
 
         public CoreWebView2 CoreWebView2 { get; private set; }
 
+        public event EventHandler<CoreWebView2NavigationCompletedEventArgs> NavigationCompleted;
+
         public Task EnsureCoreWebView2Async(CoreWebView2Environment environment)
         {
+            if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA)
+            {
+                throw new InvalidOperationException("WebView2 needs an STA thread.");
+            }
             CoreWebView2 = new CoreWebView2(this, environment ?? new CoreWebView2Environment());
+            NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs());
             return Task.CompletedTask;
         }
 
@@ -36,6 +44,10 @@ namespace Microsoft.Web.WebView2.Core
         {
             return new CoreWebView2PrintSettings();
         }
+    }
+
+    public class CoreWebView2NavigationCompletedEventArgs : EventArgs
+    {
     }
 
     // chromium's --print-to-pdf takes no page size: PageWidth is kept, not applied.

@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Microsoft.AspNetCore.Hosting;
 using Microsoft.Web.WebView2.WinForms;
 using norvoTec;
 using norvoTec.Properties;
@@ -28,10 +27,10 @@ namespace tests
         {
             // Settings start on their defaults, in a new user folder.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
-            Program.CreateWebHostBuilder(new[] { "--urls", Api }).Build().Start();
-            // As in Program.Main, a window's thread runs the message loop that the receipt job's WebView2 awaits on.
             var looping = new ManualResetEvent(false);
-            new Thread(() => { Application.Idle += (s, e) => looping.Set(); Application.Run(new posForm()); }) { IsBackground = true }.Start();
+            var main = new Thread(() => { Application.Idle += (s, e) => looping.Set(); Program.Main(new[] { "--urls", Api }); }) { IsBackground = true };
+            main.SetApartmentState(ApartmentState.STA);
+            main.Start();
             looping.WaitOne();
             var listener = new HttpListener();
             listener.Prefixes.Add(Files);

@@ -53,15 +53,24 @@ namespace norvoTec.Controllers
             if (receiptpath != null && receiptprinter != null && IsPlainFileName(receiptId))
             {
                 var url = new Uri(convert_string(receiptURL));
-                WebView2 webView = new WebView2();
-                webView.Source = url;
+                // On the main window's thread, whose message loop WebView2 needs.
+                await (Task)Program.MainForm.Invoke(new Func<Task>(async () =>
+                {
+                    using (WebView2 webView = new WebView2())
+                    {
+                        var loaded = new TaskCompletionSource<bool>();
+                        webView.NavigationCompleted += (sender, e) => loaded.TrySetResult(true);
+                        webView.Source = url;
 
-                await webView.EnsureCoreWebView2Async(null);
+                        await webView.EnsureCoreWebView2Async(null);
+                        await loaded.Task;
 
-                CoreWebView2PrintSettings pSettings = webView.CoreWebView2.Environment.CreatePrintSettings();
-                pSettings.PageWidth = 3.14;
+                        CoreWebView2PrintSettings pSettings = webView.CoreWebView2.Environment.CreatePrintSettings();
+                        pSettings.PageWidth = 3.14;
 
-                await webView.CoreWebView2.PrintToPdfAsync(receiptpath + "/" + receiptId + ".pdf", pSettings);
+                        await webView.CoreWebView2.PrintToPdfAsync(receiptpath + "/" + receiptId + ".pdf", pSettings);
+                    }
+                }));
 
                 printer.Print(receiptpath + "/" + receiptId + ".pdf", 1);
 
