@@ -40,6 +40,13 @@ namespace tests
                 while (true)
                 {
                     HttpListenerContext context = listener.GetContext();
+                    if (context.Request.Url.AbsolutePath == "/broken.pdf")
+                    {
+                        context.Response.ContentLength64 = 99;
+                        context.Response.OutputStream.Write(TicketPdf, 0, 8);
+                        context.Response.Abort();
+                        continue;
+                    }
                     context.Response.Close(context.Request.Url.AbsolutePath == "/ticket.pdf" ? TicketPdf : Encoding.UTF8.GetBytes("<p>Receipt</p>"), false);
                 }
             });
@@ -91,8 +98,9 @@ namespace tests
         [Fact]
         public void PrintTicketPrintsTheServedPdf()
         {
-            string ticket = $"[{{\"pdf_url\":\"{Files}ticket.pdf\",\"ticketId\":\"{Guid.NewGuid()}\"}}]";
-            Assert.Equal(TicketPdf, Printed("ticket", "print/printticket", ticket));
+            string ticket = $"[{{\"pdf_url\":\"{Files}broken.pdf\",\"ticketId\":\"{Guid.NewGuid()}\"}}]";
+            Assert.Equal(HttpStatusCode.InternalServerError, Post("print/printticket", ticket));
+            Assert.Equal(TicketPdf, Printed("ticket", "print/printticket", ticket.Replace("broken", "ticket")));
         }
 
         [Fact]

@@ -187,7 +187,16 @@ namespace norvoTec.Controllers
             {
                 using (var fs = new System.IO.FileStream(FileName, System.IO.FileMode.CreateNew))
                 {
-                    await s.CopyToAsync(fs);
+                    try
+                    {
+                        await s.CopyToAsync(fs);
+                    }
+                    catch
+                    {
+                        fs.Close();
+                        System.IO.File.Delete(FileName);
+                        throw;
+                    }
                 }
             }
         }
