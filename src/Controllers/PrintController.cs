@@ -50,7 +50,7 @@ namespace norvoTec.Controllers
             string receiptprinter = Settings.Default.bonPrinter;
             string receiptpath = Settings.Default.receiptPdfPath;
             PdfPrinter printer = new PdfiumPrinter.PdfPrinter(receiptprinter);
-            if (receiptpath != null && receiptprinter != null && IsPlainFileName(receiptId))
+            if (receiptpath != null && receiptprinter != null && receiptURL != null && IsPlainFileName(receiptId))
             {
                 var url = new Uri(convert_string(receiptURL));
                 // On the main window's thread, whose message loop WebView2 needs.
@@ -109,7 +109,7 @@ namespace norvoTec.Controllers
 
         private static bool IsPlainFileName(string name)
         {
-            return name == null || name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) < 0;
+            return name != null && name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) < 0;
         }
 
         private string convert_string(string text)
