@@ -28,9 +28,9 @@ namespace norvoTec.Controllers
             {
                 try
                 {
-                    Uri myUri = new Uri(customerURL);
+                    new Uri(customerURL);
                 }
-                catch(System.Exception _)
+                catch (Exception)
                 {
                     return this.BadRequest();
                 }

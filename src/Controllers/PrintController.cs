@@ -25,7 +25,6 @@ namespace norvoTec.Controllers
         public async Task<ActionResult> SetPrintTicketAsync([FromBody] Ticket[] ticket)
         {
             string ticketprinter = Settings.Default.ticketPrinter;
-            string savepath = Settings.Default.ticketPdfPath;
 
             PdfPrinter printer = new PdfiumPrinter.PdfPrinter(ticketprinter);
             Ticket ticketUni = ticket?.FirstOrDefault();
