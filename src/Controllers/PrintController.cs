@@ -27,12 +27,12 @@ namespace norvoTec.Controllers
             string ticketprinter = Settings.Default.ticketPrinter;
 
             PdfPrinter printer = new PdfiumPrinter.PdfPrinter(ticketprinter);
-            Ticket ticketUni = ticket?.FirstOrDefault();
+            Ticket firstTicket = ticket?.FirstOrDefault();
 
-            if (ticketUni != null && ticketUni.pdf_url != null && ticketUni.ticketId != null && IsPlainFileName(ticketUni.ticketId))
+            if (firstTicket != null && firstTicket.pdf_url != null && firstTicket.ticketId != null && IsPlainFileName(firstTicket.ticketId))
             {
-                var pdf_url = new Uri(convert_string(ticketUni.pdf_url));
-                var filepath = await DownloadTicketPDFAsync(pdf_url, ticketUni.ticketId);
+                var pdf_url = new Uri(Unescape(firstTicket.pdf_url));
+                var filepath = await DownloadTicketPDFAsync(pdf_url, firstTicket.ticketId);
 
                 printer.Print(filepath, 1);
 
@@ -51,7 +51,7 @@ namespace norvoTec.Controllers
             PdfPrinter printer = new PdfiumPrinter.PdfPrinter(receiptprinter);
             if (receiptpath != null && receiptprinter != null && receiptURL != null && IsPlainFileName(receiptId))
             {
-                var url = new Uri(convert_string(receiptURL));
+                var url = new Uri(Unescape(receiptURL));
                 // On the main window's thread, whose message loop WebView2 needs.
                 await (Task)Program.MainForm.Invoke(new Func<Task>(async () =>
                 {
@@ -111,7 +111,7 @@ namespace norvoTec.Controllers
             return name != null && name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) < 0;
         }
 
-        private string convert_string(string text)
+        private string Unescape(string text)
         {
             return text.Replace("%2F", "/").Replace("%3A", ":").Replace("%3C", "<").Replace("%3E", ">").Replace("%3F", "?");
         }
@@ -160,7 +160,7 @@ namespace norvoTec.Controllers
 
             if (printername != "")
             {
-                string template =  convert_string(xml);
+                string template =  Unescape(xml);
 
                 Engine engine = new Engine();
                 engine.Template = template;
