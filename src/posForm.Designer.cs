@@ -2,22 +2,22 @@ namespace norvoTec
 {
     partial class posForm
     {
-        private Microsoft.Web.WebView2.WinForms.WebView2 webView21;
+        private Microsoft.Web.WebView2.WinForms.WebView2 webView;
 
         private void InitializeComponent()
         {
-            this.webView21 = new Microsoft.Web.WebView2.WinForms.WebView2();
+            this.webView = new Microsoft.Web.WebView2.WinForms.WebView2();
             this.SuspendLayout();
             // 
-            // webView21
+            // webView
             // 
-            this.webView21.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.webView21.Name = "webView21";
+            this.webView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.webView.Name = "webView";
             // 
             // posForm
             // 
             this.ClientSize = new System.Drawing.Size(1024, 768);
-            this.Controls.Add(this.webView21);
+            this.Controls.Add(this.webView);
             this.Name = "posForm";
             this.Text = "POS";
             this.ResumeLayout(false);

@@ -12,7 +12,7 @@ namespace norvoTec
 
             if (!string.IsNullOrEmpty(Settings.Default.Customer_URL))
             {
-                webView21.Source = new Uri(Settings.Default.Customer_URL);
+                webView.Source = new Uri(Settings.Default.Customer_URL);
             }
         }
     }
